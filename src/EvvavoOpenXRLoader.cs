@@ -22,6 +22,9 @@ namespace Evvavo.OpenXR
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate void EventDelegate();
 
+        private static readonly EventDelegate _sessionStopping = OnSessionStopping;
+        private static readonly EventDelegate _sessionExiting = OnSessionExiting;
+
         /// <summary>
         /// The runtime helper object is created before the session callbacks are registered, so
         /// StopRuntime has an instance to flag. The logger is registered before the OpenXR library
@@ -30,8 +33,8 @@ namespace Evvavo.OpenXR
         public override bool Initialize()
         {
             EvvavoOpenXRRuntime.Initialize();
-            var sessionStoppingPtr = Marshal.GetFunctionPointerForDelegate(new EventDelegate(OnSessionStopping));
-            var sessionExitingCallbackPtr = Marshal.GetFunctionPointerForDelegate(new EventDelegate(OnSessionExiting));
+            var sessionStoppingPtr = Marshal.GetFunctionPointerForDelegate(_sessionStopping);
+            var sessionExitingCallbackPtr = Marshal.GetFunctionPointerForDelegate(_sessionExiting);
 
             EvvavoOpenXRProvider.SetEventSessionExiting(sessionExitingCallbackPtr);
             EvvavoOpenXRProvider.SetEventSessionStopping(sessionStoppingPtr);

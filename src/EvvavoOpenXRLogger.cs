@@ -16,9 +16,11 @@ namespace Evvavo.OpenXR
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate void LogDelegate(int level, string str);
 
+        private static readonly LogDelegate _logCallback = LogCallback;
+
         public static void Initialize()
         {
-            EvvavoOpenXRProvider.SetLogger(Marshal.GetFunctionPointerForDelegate(new LogDelegate(LogCallback)));
+            EvvavoOpenXRProvider.SetLogger(Marshal.GetFunctionPointerForDelegate(_logCallback));
         }
 
         /// <summary>
