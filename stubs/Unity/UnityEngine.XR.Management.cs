@@ -11,11 +11,9 @@ namespace UnityEngine.XR.Management
     {
         public XRConfigurationDataAttribute(string displayName, string buildSettingsKey)
         {
-            this.displayName = displayName;
             this.buildSettingsKey = buildSettingsKey;
         }
 
-        public string displayName { get; }
         public string buildSettingsKey { get; }
     }
 
