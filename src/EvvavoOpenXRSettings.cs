@@ -67,7 +67,7 @@ namespace Evvavo.OpenXR
                 var s = _runtimeInstance;
                 if (s == null)
                 {
-                    s = new EvvavoOpenXRSettings();
+                    s = CreateInstance<EvvavoOpenXRSettings>();
                 }
 
                 return s;
