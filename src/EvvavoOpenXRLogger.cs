@@ -30,19 +30,19 @@ namespace Evvavo.OpenXR
         [MonoPInvokeCallback(typeof(LogDelegate))]
         private static void LogCallback(int level, string msg)
         {
-            if (level == 0)
+            if (level == (int) Level.LogInfo)
             {
                 Debug.Log(msg);
                 return;
             }
 
-            if (level == 1)
+            if (level == (int) Level.LogWarning)
             {
                 Debug.LogWarning(msg);
                 return;
             }
 
-            if (level == 2)
+            if (level == (int) Level.LogError)
             {
                 Debug.LogError(msg);
             }
