@@ -50,10 +50,10 @@ namespace Evvavo.OpenXR
                 return false;
             }
 
-            bool hasLoader = EvvavoOpenXRProvider.LoadOpenXRLibrary(library?.LibraryPath);
+            bool hasLoader = EvvavoOpenXRProvider.LoadOpenXRLibrary(library.LibraryPath);
             if (!hasLoader)
             {
-                Debug.LogError($"OpenXR Library not found! Loader path: {library?.LibraryPath}");
+                Debug.LogError($"OpenXR Library not found! Loader path: {library.LibraryPath}");
                 return false;
             }
 
@@ -79,12 +79,12 @@ namespace Evvavo.OpenXR
             {
                 // The exclude list is checked first, so a type that is in both lists is skipped. A
                 // null list applies no filtering.
-                if (library?.ExcludeInteractionProfiles != null && library.ExcludeInteractionProfiles.Contains(type))
+                if (library.ExcludeInteractionProfiles != null && library.ExcludeInteractionProfiles.Contains(type))
                 {
                     continue;
                 }
 
-                if (library?.ValidInteractionProfiles != null && !library.ValidInteractionProfiles.Contains(type))
+                if (library.ValidInteractionProfiles != null && !library.ValidInteractionProfiles.Contains(type))
                 {
                     continue;
                 }
